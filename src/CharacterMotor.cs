@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CharacterMotor : MonoBehaviour {
+
+	public static bool CanMove=true;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EntryTrigger : MonoBehaviour {
+
+	public static bool triggered=false;
+}
