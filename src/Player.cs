@@ -50,7 +50,7 @@ public class Player : MonoBehaviour {
 	}
 	
 	void UpdateDanceCollider(){
-		
+		dancecollider.SetActiveRecursively(holdingglasses());
 	}
 	
 	bool boughtdrinks=false;
