@@ -4,10 +4,10 @@ using UnityEngine;
 
 public class Program {
 
-	public static AudioClip Tone(float hz=500f){
+	public static AudioClip Tone(){
 		float[] samples=new float[8000];
 		for (int i=0; i<samples.Length; i++)
-			samples[i]=0.5f*Mathf.Sin(2f*3.14159265f*hz*i/8000f);
+			samples[i]=0.5f*Mathf.Sin(2f*3.14159265f*500f*i/8000f);
 		return new AudioClip { samples=samples, frequency=8000 };
 	}
 
@@ -29,9 +29,9 @@ public class Program {
 		title.AddComponent<Renderer>().material.SetColor("_Emission",Color.white);
 		TitleScreen t=title.AddComponent<TitleScreen>();
 		t.flickermaterial=new Material();
-		t.clicksfx=Tone(1000f);
+		t.clicksfx=Tone();
 		t.blipon=Tone();
-		t.blipoff=Tone(250f);
+		t.blipoff=Tone();
 		return t;
 	}
 

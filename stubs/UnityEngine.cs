@@ -120,8 +120,8 @@ public struct Vector3 {
 	public Vector3(float x, float y, float z){ this.x=x; this.y=y; this.z=z; }
 	internal Vector3(N.Vector3 v) : this(v.X, v.Y, v.Z) { }
 	internal N.Vector3 numerics => new(x, y, z);
-	public static Vector3 one => new Vector3(1f,1f,1f);
-	public static Vector3 up => new Vector3(0f,1f,0f);
+	public static Vector3 one => new(1f,1f,1f);
+	public static Vector3 up => new(0f,1f,0f);
 	public float this[int i] => i==0 ? x : i==1 ? y : z;
 	public Vector3 normalized => new(N.Vector3.Normalize(numerics));
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.numerics+b.numerics);
@@ -144,12 +144,12 @@ public struct Quaternion {
 public struct Color {
 	public float r, g, b, a;
 	public Color(float r, float g, float b, float a=1f){ this.r=r; this.g=g; this.b=b; this.a=a; }
-	public static Color white => new Color(1f,1f,1f);
-	public static Color black => new Color(0f,0f,0f);
-	public static Color yellow => new Color(1f,0.92f,0.016f);
+	public static Color white => new(1f,1f,1f);
+	public static Color black => new(0f,0f,0f);
+	public static Color yellow => new(1f,0.92f,0.016f);
 	public static Color Lerp(Color x, Color y, float t){
 		t=Mathf.Clamp01(t);
-		return new Color(x.r+(y.r-x.r)*t, x.g+(y.g-x.g)*t, x.b+(y.b-x.b)*t, x.a+(y.a-x.a)*t);
+		return new(x.r+(y.r-x.r)*t, x.g+(y.g-x.g)*t, x.b+(y.b-x.b)*t, x.a+(y.a-x.a)*t);
 	}
 	public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
 }
@@ -160,7 +160,7 @@ public static class Mathf {
 }
 
 public static class Random {
-	static System.Random numbers=new System.Random();
+	static System.Random numbers=new();
 	public static float Range(float min, float max) => min+(float)numbers.NextDouble()*(max-min);
 }
 
@@ -235,7 +235,7 @@ public struct RaycastHit {
 public static class Physics {
 	// Each collider is a box around its transform, localScale wide.
 	public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask){
-		hit=new RaycastHit();
+		hit=new();
 		foreach (GameObject g in Engine.objects){
 			Collider c=g.GetComponent<Collider>();
 			if (c==null || !g.active || (layerMask & 1<<g.layer)==0)

@@ -25,6 +25,7 @@ public class Jobs {
 	public void Title_NothingAfterTheClick_Level1After8s(){
 		TitleScreen t=Title();
 		GameObject g=t.gameObject;
+		Screen.showCursor=true;
 		g.SendMessage("OnMouseEnter",null);
 		Step(1);
 		Assert.True(t.transform.localScale.x==6f && t.flickermaterial.color.b<0f);
@@ -69,7 +70,8 @@ public class Jobs {
 		Aim(180f,2);
 		p.ArmR.active=true;
 		Aim(180f,70);
-		Assert.True(p.drinktosip.active && !p.CounterDrink.active && p.ArmR.active && Sfx(p.sfxsip));
+		Assert.True(p.drinktosip.active && !p.CounterDrink.active && p.ArmR.active);
+		Assert.Single(cf.sfx.oneshots,s => s.clip==p.sfxsip);
 		Aim(320f,10);
 		Assert.True(!p.drinktosip.active && p.CounterDrink.active);
 	}
