@@ -104,7 +104,7 @@ public class Player : MonoBehaviour {
 				if (ArmL.active){
 					ArmL.SetActiveRecursively(false);
 						BlueManDrink.SetActiveRecursively(true);
-					
+					hasldrink=false;
 					
 					CrossFade.crossfade.PlaySFX(drinkgivesfx,1f);
 					
@@ -128,7 +128,7 @@ public class Player : MonoBehaviour {
 				if (ArmR.active){
 					ArmR.SetActiveRecursively(false);
 					CounterDrink.SetActiveRecursively(true);
-					
+					hasrdrink=false;
 					CounterDrink.transform.position = hit.point;
 					
 					CrossFade.crossfade.PlaySFX(setdrinkfx,1f);

@@ -58,10 +58,11 @@ public class Jobs {
 	[Fact]
 	public void RightGlassOnTheCounter_DanceColliderFollows(){
 		Aim(0f,1);
-		Assert.True(p.dancecollider.active);
 		Aim(180f,1);
 		Assert.True(!p.ArmR.active && p.CounterDrink.active && !p.dancecollider.active && Sfx(p.setdrinkfx));
 		Assert.Equal(-1.5f,p.CounterDrink.transform.position.z,3);
+		Aim(0f,1);
+		Assert.True(p.ArmR.active && p.dancecollider.active);
 	}
 
 	[Fact]
