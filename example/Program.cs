@@ -76,7 +76,7 @@ public class Program {
 		p.drinkgivesfx=Tone();
 		p.setdrinkfx=Tone();
 		p.sfxsip=Tone();
-		p.FriendMove_duplicated=Tone();
+		p.friendmovefx=Tone();
 		Target("BlueMan",90f).transform.parent=new GameObject("Friend").AddComponent<Animation>().transform;
 		Target("Drinks",0f);
 		Target("CounterTop",180f);

@@ -115,7 +115,7 @@ public class Player : MonoBehaviour {
 					// the shared EntryTrigger.triggered.
 					if (!EntryTrigger.triggered){
 					EntryTrigger.triggered=true;
-					CrossFade.crossfade.PlaySFX(FriendMove_duplicated,1f);
+					CrossFade.crossfade.PlaySFX(friendmovefx,1f);
 					hit.collider.transform.parent.animation.Play();
 					}
 			}
@@ -166,7 +166,7 @@ public class Player : MonoBehaviour {
 	
 	
 
-	public AudioClip FriendMove_duplicated;
+	public AudioClip friendmovefx;
 	
 	public GameObject drinktosip;
 	

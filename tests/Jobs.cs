@@ -52,7 +52,7 @@ public class Jobs {
 		Assert.True(!p.ArmL.active && p.BlueManDrink.active && Sfx(p.drinkgivesfx));
 		Aim(90f,5);
 		Assert.True(Find("Friend").GetComponent<Animation>().isPlaying);
-		Assert.Single(cf.sfx.oneshots,s => s.clip==p.FriendMove_duplicated);
+		Assert.Single(cf.sfx.oneshots,s => s.clip==p.friendmovefx);
 	}
 
 	[Fact]
