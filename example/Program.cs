@@ -7,7 +7,7 @@ public class Program {
 	public static AudioClip Tone(){
 		float[] samples=new float[8000];
 		for (int i=0; i<samples.Length; i++)
-			samples[i]=0.5f*Mathf.Sin(2f*3.14159265f*500f*i/8000f);
+			samples[i]=0.5f*Mathf.Sin(2f*System.MathF.PI*500f*i/8000f);
 		return new AudioClip { samples=samples, frequency=8000 };
 	}
 

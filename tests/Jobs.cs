@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Program;
 
-// A test a job of ../shared/JOBS.md, in level 1 as the start builds it. One class: one at a time.
+// Each test starts from level 1 as the start builds it; one class, so they run one at a time.
 public class Jobs {
 
 	Player p;
