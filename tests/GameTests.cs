@@ -4,12 +4,12 @@ using Xunit;
 using static Program;
 
 // Each test starts from level 1 as the start builds it; one class, so they run one at a time.
-public class Jobs {
+public class GameTests {
 
 	Player p;
 	CrossFade cf;
 
-	public Jobs(){
+	public GameTests(){
 		Player.hasldrink=Player.hasrdrink=EntryTrigger.triggered=false;
 		CharacterMotor.CanMove=true;
 		Application.loadedLevel=0;
